@@ -1,0 +1,7 @@
+namespace Torrimex.Navsuite.DataCommon
+{
+    public enum DataType
+    {
+        GlobalData
+    }
+}
