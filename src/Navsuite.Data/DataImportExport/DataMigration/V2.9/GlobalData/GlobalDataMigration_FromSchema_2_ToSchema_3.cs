@@ -85,10 +85,10 @@ namespace Torrimex.Navsuite.DataMigration
 
                             if (settingRow != null)
                             {
-                                string radarTargetTrackedReceiverPort = "6689";
+                                string radarTargetReceiverPort = "6689";
 
-                                settingRow.SettingDefaultValue = radarTargetTrackedReceiverPort;
-                                settingRow.SettingLastSetValue = radarTargetTrackedReceiverPort;
+                                settingRow.SettingDefaultValue = radarTargetReceiverPort;
+                                settingRow.SettingLastSetValue = radarTargetReceiverPort;
                             }
 
                             settingRow = radarSettingsData.Setting.FindBySettingName("UDPTargetTrackedReceiverPort");
